@@ -1,0 +1,9 @@
+/// <summary>
+/// Which wheels receive drive: front, rear or all four.
+/// </summary>
+internal enum CarDriveType
+{
+    FrontWheelDrive,
+    RearWheelDrive,
+    FourWheelDrive
+}

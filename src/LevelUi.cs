@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class LevelUi : TextBaseRace
+{
+    void Start()
+    {
+        // Race index starts at 0, so level 1 appears for index 0.
+        Text.text = "level: " + (CommonDataLoader.PlayerData.RaceIndex + 1).ToString();
+    }
+}

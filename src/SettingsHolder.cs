@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public class SettingsHolder : MonoBehaviour
+{
+    public const string Races = "races";
+    public const string Cars = "cars";
+    public const string Revive = "revive";
+    public const string Common = "common";
+    public const string Colors = "colors";
+    public const string Tasks = "tasks";
+	public const string Localisations = "localisations";
+
+	public Dictionary<string, bool> isDraw;
+	public Dictionary<string, Dictionary<string, Dictionary<string, object>>> Settings { get { return GetSettings(); } }
+
+	Dictionary<string, Dictionary<string, Dictionary<string, object>>> settings;
+
+	float scrollPosition = 0f;
+
+	/// <summary>
+	/// Вернуть первый ключ в таблице
+	/// </summary>
+	public string GetFirstKey(string tableName)
+	{
+		return Settings[tableName].First().Value.Skip(1).First().Key;
+	}
+
+	private Dictionary<string, Dictionary<string, Dictionary<string, object>>> GetSettings()
+	{
+		if (settings == null)
+		{
+			isDraw = new Dictionary<string, bool>();
+			settings = new Dictionary<string, Dictionary<string, Dictionary<string, object>>> { };
+			AddSettings(Races, Cars, Revive, Common, Colors, Tasks, Localisations);
+		}
+		return settings;
+	}
+
+	private void AddSettings(params string[] fileNames)
+	{
+		foreach (var item in fileNames)
+		{
+			// Add throws on a duplicate name, so each table name can be listed only once.
+			settings.Add(item, CSVReader.Read(item).MapData());
+			isDraw.Add(item, false);
+		}
+	}
+}
