@@ -27,6 +27,7 @@ public class LoadingScreen : MonoBehaviour
             float p = async.progress * 100f;
             pRounded = Mathf.RoundToInt(p);
             string perc = pRounded.ToString();
+            UpdateUI();
             yield return true;
         }
     }

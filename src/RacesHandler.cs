@@ -74,10 +74,10 @@ public class RacesHandler : ServicesProviderRace, IEventHandler
 				ExecuteRewardCoins(RaceIdex);
 			}
 
-			// The index moves on and is clamped to 1..GetTotalLevels(), so the last race repeats.
+			// The index moves on and is clamped to 1..GetTotalLevels() - 1, the last race index, so the last race repeats.
 			RaceIdex++;
 			UnityAds.LevelsPassedThisSession++;
-			RaceIdex = Mathf.Clamp(RaceIdex, 1, GetTotalLevels());
+			RaceIdex = Mathf.Clamp(RaceIdex, 1, GetTotalLevels() - 1);
 			EventSystemCommon.AddEvent(new PlayerWinEvent());
 		}
 

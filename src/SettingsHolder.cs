@@ -27,6 +27,26 @@ public class SettingsHolder : MonoBehaviour
 		return Settings[tableName].First().Value.Skip(1).First().Key;
 	}
 
+	/// <summary>
+	/// One button per table on the right edge toggles drawing that table's editable fields.
+	/// </summary>
+	void OnGUI()
+	{
+		float y = 0;
+		foreach (var tableName in Settings.Keys.ToList())
+		{
+			if (GUI.Button(new Rect(Screen.width - 200, y, 200, 40), tableName))
+			{
+				isDraw[tableName] = !isDraw[tableName];
+			}
+			y += 40;
+			if (isDraw[tableName])
+			{
+				Helper.DrawSettings(Settings[tableName]);
+			}
+		}
+	}
+
 	private Dictionary<string, Dictionary<string, Dictionary<string, object>>> GetSettings()
 	{
 		if (settings == null)

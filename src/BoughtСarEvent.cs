@@ -1,0 +1,4 @@
+public class BoughtСarEvent : IEvent
+{
+	public string Name;
+}

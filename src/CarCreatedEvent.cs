@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CarCreatedEvent : IEvent
+{
+	public GameObject Car;
+}

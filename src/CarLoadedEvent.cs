@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CarLoadedEvent : IEvent
+{
+	public string Name;
+	public GameObject Prefab;
+}

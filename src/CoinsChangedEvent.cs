@@ -1,0 +1,5 @@
+public class CoinsChangedEvent : IEvent
+{
+	public int Current;
+	public int Delta;
+}

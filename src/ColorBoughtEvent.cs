@@ -1,0 +1,4 @@
+public class ColorBoughtEvent : IEvent
+{
+	public string ColorKey;
+}

@@ -1,0 +1,6 @@
+using UnityEngine.Advertisements;
+
+public class ContinueRaceAfterCrashAdsResultEvent : IEvent
+{
+	public ShowResult Result;
+}

@@ -1,0 +1,4 @@
+public class ControllerChanged : IEvent
+{
+	public CarRotator Controller;
+}

@@ -1,0 +1,4 @@
+public class ControllerSettingsChangedEvent : IEvent
+{
+	public ControllerType ControllerType;
+}

@@ -1,0 +1,6 @@
+public enum ControllerType
+{
+	Steering,
+	Swipe,
+	SLIDE = Swipe
+}

@@ -1,0 +1,5 @@
+public class EventByFrame
+{
+	public IEvent GameEvent;
+	public int frame;
+}

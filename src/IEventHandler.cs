@@ -1,0 +1,4 @@
+public interface IEventHandler
+{
+	void EventHandler(IEvent gameEvent);
+}

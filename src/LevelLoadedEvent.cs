@@ -1,0 +1,4 @@
+public class LevelLoadedEvent : IEvent
+{
+	public LevelType Level;
+}

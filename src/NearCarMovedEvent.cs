@@ -1,0 +1,4 @@
+public class NearCarMovedEvent : IEvent
+{
+	public int Combo;
+}

@@ -1,0 +1,4 @@
+public class TaskAddedEvent : IEvent
+{
+	public TaskBase Task;
+}

@@ -1,0 +1,4 @@
+public class TaskRemovedEvent : IEvent
+{
+	public TaskBase Task;
+}

@@ -1,0 +1,4 @@
+public class TestEvent : IEvent
+{
+	public bool ftw;
+}
