@@ -8,6 +8,8 @@ public static class Program
 	public static void Main(string[] args)
 	{
 		Host.Start(args.Length > 0 ? args[0] : "Garage");
+		// The first frame runs the scripts' Start (the car list is made there) before any command.
+		Engine.Frame();
 		Console.WriteLine(Host.Help);
 		string line;
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)

@@ -177,9 +177,16 @@ namespace UnityEngine.EventSystems
 			if (!target.activeInHierarchy)
 				return;
 			foreach (var h in target.GetComponents<IPointerDownHandler>().Where(h => ((Behaviour)h).enabled))
-				h.OnPointerDown(data);
+				Guard(() => h.OnPointerDown(data));
 			foreach (var h in target.GetComponents<IPointerClickHandler>().Where(h => ((Behaviour)h).enabled))
-				h.OnPointerClick(data);
+				Guard(() => h.OnPointerClick(data));
+		}
+
+		/// <summary>An exception in a handler is logged and the others still get the event, as in the event system.</summary>
+		static void Guard(Action handle)
+		{
+			try { handle(); }
+			catch (Exception e) { Debug.LogException(e); }
 		}
 	}
 }
