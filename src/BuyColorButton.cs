@@ -25,11 +25,10 @@ public class BuyColorButton : ServicesProviderCommon, IPointerDownHandler
         var isColorBought = carSelector.IsCarBought(VisibleInstanceCar.GetComponent<CarInfo>().Name) && CommonDataLoader.PlayerData.BoughtCars[VisibleInstanceCar.GetComponent<CarInfo>().Name].Contains(uiItem.ColorKey);
         int cost = uiItem.GetCost();
         var carName = VisibleInstanceCar.GetComponent<CarInfo>().Name;
-		// A colour already bought also lands in the else branch and raises the not enough coins
-		// event.
-		if (!isColorBought && CommonDataLoader.PlayerData.Coins >= cost) {
+		// A colour already bought, or a car not bought, also lands in the else branch and raises the
+		// not enough coins event.
+		if (!isColorBought && carSelector.IsCarBought(carName) && CommonDataLoader.PlayerData.Coins >= cost) {
 			CommonDataLoader.PlayerData.IncrementCoins(-cost);
-            // Indexes the dictionary directly, which throws if the car was never bought.
             CommonDataLoader.PlayerData.BoughtCars[carName].Add(uiItem.ColorKey);
             CommonDataLoader.PlayerData.SetCarColorKey(VisibleInstanceCar.GetComponent<CarInfo>().Name, uiItem.ColorKey);
 			carSelector.ColourInfoAnimator.SetBool("isHidden", true);

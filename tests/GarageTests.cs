@@ -267,6 +267,19 @@ public class GarageTests
 	}
 
 	[Fact]
+	public void AColourForACarNotBoughtChargesNothingAndOpensTheSuggestion()
+	{
+		Play.Start();
+		Play.Player.SetCoins(1000);
+		Play.Do("click Coupe");
+		Play.Do("click RED");
+		Play.Do("click BuyColorButton");
+		Assert.Equal(1000, Play.Player.Coins);
+		Assert.Contains("NOT ENOUGH COINS", Show);
+		Assert.Contains("bought: Sedan [white];", Show);
+	}
+
+	[Fact]
 	public void BuyOnlyBuysTheCarShownLast()
 	{
 		Play.Start();
