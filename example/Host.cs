@@ -168,6 +168,10 @@ public static class Host
 				s.Append(" occlusion " + occlusion.ObjectType);
 			foreach (var box in parts.OfType<BoxCollider>())
 				s.Append(" box " + box.size);
+			foreach (var box in parts.OfType<BoxCollider>().Where(b => b.center != Vector3.zero))
+				s.Append(" box centre " + box.center);
+			foreach (var camera in parts.OfType<CameraController>())
+				s.Append(" rotation " + g.transform.eulerAngles);
 			var mesh = g.GetComponent<MeshFilter>()?.sharedMesh;
 			if (g.GetComponent<DynamicBatching>() != null && mesh != null)
 				s.Append($" batched {mesh.vertices.Length / 8} meshes");

@@ -403,6 +403,7 @@ static class Scenes
 		Btn("DisableIoc", canvas, 100, 850, () => init.DisableIoc = true);
 		Btn("InitForStaticBathing", canvas, 100, 800, () => init.InitForStaticBathing = true);
 
+		LightmapSettings.lightmaps = new[] { new LightmapData(), new LightmapData() };
 		var lit = Obj("Lightmapped", null, new Vector3(0, 0, -40));
 		Shape("lit_a", lit.transform, Vector3.zero, Vector3.one, brick).lightmapIndex = 0;
 		Shape("lit_b", lit.transform, Vector3.right * 2, Vector3.one, brick).lightmapIndex = 1;
@@ -436,5 +437,6 @@ static class Scenes
 		var testUi = Obj("TestUi").Add<TestUi>();
 		Btn("Rase", canvas, 400, 700, testUi.Rase);
 		Btn("RaseEnable", canvas, 400, 650, testUi.RaseEnable);
+		Label("TestEventText", canvas, 400, 600).gameObject.Add<TestEventText>();
 	}
 }
