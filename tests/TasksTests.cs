@@ -104,9 +104,12 @@ public class TasksTests
 		Play.Start();
 		var distance = Task<DistanceRaces>(2000, 100);
 		Give(Task<BuyAnyColor>(1, 50), distance, Task<ComboRaces>(500, 100));
-		Play.Player.IncrementCoins(100);
 		Play.Do("click ColoursButton");
 		Play.Do("click RED");
+		Play.Do("click BuyColorButton");
+		Play.Do("run 0.3");
+		Assert.Equal(3, Tasks.Count);
+		Play.Player.IncrementCoins(100);
 		Play.Do("click BuyColorButton");
 		Play.Do("run 0.3");
 		Assert.Equal(50, Play.Player.Coins);
@@ -148,19 +151,34 @@ public class TasksTests
 		Assert.Equal(rewards, Play.Player.Coins);
 	}
 
-	[Fact]
-	public void TasksAreDrawnFromTheTemplatesWithAKeyAndNeverRepeat()
+	// The race's task service reads the tasks table as edited in the garage.
+	static void RaceWithTemplates(params string[] rows)
 	{
 		Play.Start();
 		var table = Play.Settings.Settings["tasks"];
-		var rows = new[] { "ComboRace", "ComboRace", "", "DistanceRaces", "ProximityRace" };
 		table.Clear();
 		for (int i = 0; i < rows.Length; i++)
 			table[i.ToString()] = new Dictionary<string, object> { ["id"] = (float)i, ["key"] = rows[i], ["targetValue"] = 1000f, ["rewardValue"] = 10f };
 		Tasks.Clear();
 		Load();
 		Play.Do("run 0.2");
+	}
+
+	[Fact]
+	public void TasksAreDrawnFromTheTemplatesWithAKeyAndNeverRepeat()
+	{
+		RaceWithTemplates("ComboRace", "ComboRace", "", "DistanceRaces", "ProximityRace");
 		Assert.Equal(new[] { "ComboRace", "DistanceRaces", "ProximityRace" }, Tasks.Select(t => t.GetType().Name).OrderBy(n => n));
+	}
+
+	[Fact]
+	public void FewerThanThreeDistinctTemplatesAreReported()
+	{
+		var log = new System.IO.StringWriter();
+		System.Console.SetOut(log);
+		RaceWithTemplates("ComboRace", "ComboRace", "DistanceRaces");
+		Assert.Contains("count original tasks in task config (now:2)", log.ToString());
+		Assert.Equal(2, Tasks.Count);
 	}
 
 	[Fact]
