@@ -114,11 +114,12 @@ public class DrivingTests
 		Assert.All(tiles, t => Assert.Equal(new[] { true, true, false }, t.Walls.Select(w => w.gameObject.activeSelf)));
 		Assert.Null(Play.Named("CitySegment"));
 		Assert.NotNull(Play.Named("Road0"));
-		var city = tiles.SelectMany(t => t.OclOjbects).Where(o => o.ObjectType == ObjectType.Small).ToList();
-		bool Shown(OcclisionVisible o) => o.GetComponent<Renderer>().enabled;
-		Assert.All(city.Where(o => Mathf.Abs(o.transform.position.z - z) < 100), o => Assert.True(Shown(o)));
-		Assert.All(city.Where(o => o.transform.position.z > z + 170), o => Assert.False(Shown(o)));
-		Assert.Contains(city, o => o.transform.position.z > z + 170);
+		var camera = Camera.main.transform.position;
+		var city = tiles.SelectMany(t => t.OclOjbects).ToList();
+		bool Near(OcclisionVisible o) => Vector3.Distance(camera, o.transform.position) <= (o.ObjectType == ObjectType.Big ? 400 : 150);
+		Assert.All(city, o => Assert.Equal(Near(o), o.GetComponent<Renderer>().enabled));
+		Assert.Contains(city, o => o.ObjectType == ObjectType.Small && !Near(o));
+		Assert.Contains(city, o => o.ObjectType == ObjectType.Big && Near(o));
 	}
 
 	[Fact]
