@@ -109,7 +109,7 @@ static class Scenes
 		var tile = Obj(name);
 		var road = Shape("Road", tile.transform, Vector3.zero, new Vector3(50, 0.1f, 50), roadMaterial);
 		road.gameObject.layer = LayerMask.NameToLayer("Road");
-		var walls = new[] { ("WallLeft", -4.25f, 0.5f), ("WallRight", 4.25f, 0.5f), ("Barrier", -14f, 4f) }.Select(w =>
+		var walls = new[] { ("WallLeft", -6.25f, 0.5f), ("WallRight", 6.25f, 0.5f), ("Barrier", -16f, 4f) }.Select(w =>
 		{
 			var wall = Shape(w.Item1, tile.transform, new Vector3(w.Item2, 0.5f, 0), new Vector3(w.Item3, 1, 50), wallMaterial);
 			wall.tag = "Wall";
@@ -293,7 +293,7 @@ static class Scenes
 		services.tag = "RaceServices";
 		services.Add<RacesHandler>();
 		services.Add<ComboService>();
-		services.Add<RoadManager>(r => { r.RoadWidth = 8; r.SpawnDistance = 300; r.Tiles = tiles.ToList(); });
+		services.Add<RoadManager>(r => { r.RoadWidth = 12; r.SpawnDistance = 300; r.Tiles = tiles.ToList(); });
 		services.Add<TasksService>();
 		services.Add<RaceLoaderService>();
 		services.Add<TrafficCreator>(t => t.CarPrefabs = trafficCars.ToList());

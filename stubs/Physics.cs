@@ -1,6 +1,7 @@
 // Stand-in for Unity's physics, plain: rigidbodies move by velocity and forces (no gravity), wheel
 // motor torque pushes forward, the road is the ground at height 0, colliders are world-aligned boxes
-// that raycasts hit and whose overlaps send collision messages. No collision response.
+// that raycasts hit and whose overlaps send collision messages; a body moving into another collider is
+// stopped at it (no bounce, no spin).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -180,13 +181,31 @@ namespace UnityEngine
 				foreach (var a in colliders.Where(c => c.attachedRigidbody == body))
 					foreach (var b in colliders)
 						if (b.attachedRigidbody != body && bounds[a].Intersects(bounds[b]))
+						{
 							now.Add(a.id < b.id ? (a, b) : (b, a));
+							Separate(body, bounds[a], bounds[b], b.attachedRigidbody);
+						}
 			foreach (var pair in now)
 				Notify(pair, contacts.Contains(pair) ? "OnCollisionStay" : "OnCollisionEnter", bounds);
 			foreach (var pair in contacts.Where(p => !now.Contains(p) && p.Item1 && p.Item2).ToList())
 				Notify(pair, "OnCollisionExit", null);
 			contacts = now;
 		}
+
+		/// <summary>A body moving into another collider goes back out along x or z, whichever is in less, and takes the other's speed there.</summary>
+		static void Separate(Rigidbody body, Bounds a, Bounds b, Rigidbody other)
+		{
+			int axis = Depth(a, b, 0) < Depth(a, b, 2) ? 0 : 2;
+			float side = a.center[axis] < b.center[axis] ? -1 : 1;
+			if (body.velocity[axis] * side >= 0)
+				return;
+			var p = body.transform.position;
+			p[axis] += side * Depth(a, b, axis);
+			body.transform.position = p;
+			body.velocity[axis] = other == null || other.isKinematic ? 0 : other.velocity[axis];
+		}
+
+		static float Depth(Bounds a, Bounds b, int axis) => System.Math.Min(a.max[axis] - b.min[axis], b.max[axis] - a.min[axis]);
 
 		static void Notify((Collider a, Collider b) pair, string message, Dictionary<Collider, Bounds> bounds)
 		{

@@ -225,7 +225,7 @@ public class DrivingTests
 		Assert.Equal(20, Yaw(car), 0);
 
 		car.transform.rotation = Quaternion.identity;
-		car.transform.position = new Vector3(3.4f, 0, car.transform.position.z);
+		car.transform.position = new Vector3(5.4f, 0, car.transform.position.z);
 		Play.Do("key D 0.2");
 		Play.Do("key A 0.2");
 		Play.Do("run 0.5");

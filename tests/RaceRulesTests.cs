@@ -54,7 +54,7 @@ public class RaceRulesTests
 		DrivingTests.FromGarage();
 		Play.Do("run 1");
 		var traffic = Traffic();
-		foreach (var (x, speed, gap) in new[] { (3f, 36f, 30f), (1f, 36f, 30f), (-1f, -72f, 40f), (-3f, -72f, 40f) })
+		foreach (var (x, speed, gap) in new[] { (4.5f, 36f, 30f), (1.5f, 36f, 30f), (-1.5f, -72f, 40f), (-4.5f, -72f, 40f) })
 		{
 			var lane = traffic.Where(t => Mathf.Abs(t.transform.position.x - x) < 0.1f).OrderBy(t => t.transform.position.z).ToList();
 			Assert.True(lane.Count >= 3);
@@ -80,14 +80,14 @@ public class RaceRulesTests
 		DrivingTests.FromGarage();
 		var car = Play.Named("Sedan(Clone)");
 		var combo = Play.Find<ComboService>();
-		car.transform.position = new Vector3(-1, 0, 7);
+		car.transform.position = new Vector3(-1.5f, 0, 7);
 		Play.Do("run 1.2");
 		var show = Play.Do("show");
 		Assert.Contains("AgainstTraffic \"AGAINST TRAFFIC\"", show);
 		Assert.Contains("OppositeLabel(Clone) \"AGAINST TRAFFIC!\"", show);
 		Assert.Equal(2, combo.ComboRewardRaceBackward);
 
-		car.transform.position = new Vector3(1, 0, 7);
+		car.transform.position = new Vector3(0.8f, 0, 7);
 		Play.Do("run 2.6");
 		show = Play.Do("show");
 		Assert.Contains("AgainstTraffic\n", show);

@@ -72,9 +72,8 @@ public class TasksTests
 		totals.TimeBackwardRaces = System.TimeSpan.FromSeconds(1000);
 		Give(Task<BackwardDistanceRace>(5, 1), Task<BackwardDistanceRaces>(5, 2), Task<BackwardTimeRace>(1, 4), Task<BackwardTimeRaces>(1, 8),
 			Task<ComboRace>(2, 16), Task<ComboRaces>(2, 32), Task<DistanceRaces>(8, 64));
-		Race();
+		Race().position = new Vector3(-2, 0, 7);
 		Assert.Equal(7, Tasks.Count);
-		Play.Do("key A 0.8");
 		Play.Do("run 1.5");
 		Assert.Empty(Tasks);
 		Assert.Equal(127, Play.Player.Coins);
