@@ -155,7 +155,8 @@ namespace UnityEngine
 
 		internal static void Later(Action action) => later.Add(action);
 
-		static void Guard(Action action)
+		/// <summary>An exception is logged and the frame goes on.</summary>
+		internal static void Guard(Action action)
 		{
 			try { action(); }
 			catch (Exception e) { Debug.LogException(e); }

@@ -177,17 +177,11 @@ namespace UnityEngine.EventSystems
 			if (!target.activeInHierarchy)
 				return;
 			foreach (var h in target.GetComponents<IPointerDownHandler>().Where(h => ((Behaviour)h).enabled))
-				Guard(() => h.OnPointerDown(data));
+				Engine.Guard(() => h.OnPointerDown(data));
 			foreach (var h in target.GetComponents<IPointerClickHandler>().Where(h => ((Behaviour)h).enabled))
-				Guard(() => h.OnPointerClick(data));
+				Engine.Guard(() => h.OnPointerClick(data));
 		}
 
-		/// <summary>An exception in a handler is logged and the others still get the event, as in the event system.</summary>
-		static void Guard(Action handle)
-		{
-			try { handle(); }
-			catch (Exception e) { Debug.LogException(e); }
-		}
 	}
 }
 
