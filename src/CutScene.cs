@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class CutScene : ServicesProviderRace
 {
-	public float Seconds = 3;
+	public float Seconds = 2;
 
 	private float time;
 
