@@ -176,14 +176,15 @@ namespace UnityEngine
 			}
 			var colliders = Colliders();
 			var bounds = colliders.ToDictionary(c => c, c => c.bounds);
+			var owners = colliders.ToDictionary(c => c, c => c.attachedRigidbody);
 			var now = new HashSet<(Collider, Collider)>();
 			foreach (var body in bodies)
-				foreach (var a in colliders.Where(c => c.attachedRigidbody == body))
+				foreach (var a in colliders.Where(c => owners[c] == body))
 					foreach (var b in colliders)
-						if (b.attachedRigidbody != body && bounds[a].Intersects(bounds[b]))
+						if (owners[b] != body && bounds[a].Intersects(bounds[b]))
 						{
 							now.Add(a.id < b.id ? (a, b) : (b, a));
-							Separate(body, bounds[a], bounds[b], b.attachedRigidbody);
+							Separate(body, bounds[a], bounds[b], owners[b]);
 						}
 			foreach (var pair in now)
 				Notify(pair, contacts.Contains(pair) ? "OnCollisionStay" : "OnCollisionEnter", bounds);
