@@ -5,6 +5,6 @@ public class LevelUi : TextBaseRace
     void Start()
     {
         // Race index starts at 0, so level 1 appears for index 0.
-        Text.text = "level: " + (CommonDataLoader.PlayerData.RaceIndex + 1).ToString();
+        Text.text = "level: " + (RaceManager.RaceIdex + 1).ToString();
     }
 }

@@ -23,7 +23,8 @@ public class RacesHandler : ServicesProviderRace, IEventHandler
 	{
 		get
 		{
-			return CommonDataLoader.PlayerData.RaceIndex;
+			// The race run: once the last race is won the player's index stands past it, and the last race is run again.
+			return Mathf.Clamp(CommonDataLoader.PlayerData.RaceIndex, 0, GetTotalLevels() - 1);
 		}
 		set
 		{
@@ -74,10 +75,10 @@ public class RacesHandler : ServicesProviderRace, IEventHandler
 				ExecuteRewardCoins(RaceIdex);
 			}
 
-			// The index moves on and is clamped to 1..GetTotalLevels() - 1, the last race index, so the last race repeats.
+			// The player's index moves on and is clamped to 1..GetTotalLevels(), so the last race repeats.
 			RaceIdex++;
 			UnityAds.LevelsPassedThisSession++;
-			RaceIdex = Mathf.Clamp(RaceIdex, 1, GetTotalLevels() - 1);
+			RaceIdex = Mathf.Clamp(CommonDataLoader.PlayerData.RaceIndex, 1, GetTotalLevels());
 			EventSystemCommon.AddEvent(new PlayerWinEvent());
 		}
 
@@ -130,7 +131,7 @@ public class RacesHandler : ServicesProviderRace, IEventHandler
 	    if (gameEvent is DoubleCoinsAdsEvent)
 		{
 			// The race just won sits one below the current index, which was moved on at the win.
-			ExecuteRewardCoins(RaceIdex - 1);
+			ExecuteRewardCoins(CommonDataLoader.PlayerData.RaceIndex - 1);
 		}
 
 		if (gameEvent is ContinueRaceAfterCrashAdsResultEvent)

@@ -163,20 +163,31 @@ public class RaceRulesTests
 	}
 
 	[Fact]
-	public void TheLastRaceRepeatsOnceWonAndTheNextButtonStartsIt()
+	public void TheLastRaceOnceWonShowsAndPaysItsRewardAndTheNextButtonRunsItAgain()
 	{
 		var log = new StringWriter();
 		Console.SetOut(log);
 		var combo = Win(() => Play.Player.RaceIndex = 2);
-		Assert.Equal(2, Play.Player.RaceIndex);
-		Assert.Equal(200 + combo.ComboRewardRace, Play.Player.Coins);
-		Play.Do("click NextButton");
-		Play.Do("run 0.5");
+		var coins = 200 + combo.ComboRewardRace;
+		Assert.Equal((coins, 3), (Play.Player.Coins, Play.Player.RaceIndex));
 		var show = Play.Do("show");
-		Assert.Contains("scene Main", show);
+		Assert.Contains("RaceReward \"200\"", show);
+		Assert.Contains($"TotalReward \"{coins}\"", show);
+		Play.Do("click DoubleCoinsButton");
+		Play.Do("run 0.2");
+		Assert.Equal(2 * coins, Play.Player.Coins);
+		Play.Do("click NextButton");
+		while (Engine.ActiveScene != "Main")
+			Engine.Frame();
+		Play.Find<CutScene>().Seconds = 0.1f;
+		Play.Do("run 0.5");
+		show = Play.Do("show");
 		Assert.Contains("Level \"level: 3\"", show);
-		Assert.Contains("time left 1:30", show);
-		Assert.DoesNotContain("KeyNotFound", log.ToString());
+		Assert.Contains("time left 1:30, distance left 20", show);
+		Play.Do("run 6");
+		Assert.Equal(PlayerState.Win, Play.Find<RacesHandler>().PlayerState);
+		Assert.Equal(2 * coins + 200 + Play.Find<ComboService>().ComboRewardRace, Play.Player.Coins);
+		Assert.DoesNotContain("error:", log.ToString());
 	}
 
 	[Fact]
