@@ -51,9 +51,8 @@ public class CarRotator : ServicesProviderRace
         }
         else
         {
-            // While any wall contact is recorded, manual rotation is dropped in both directions,
-            // not just toward the wall.
-            if (IsRotateToWall() == false)
+            // A turn toward a touched wall is dropped; a turn away from it goes on.
+            if (IsRotateToWall(angleChanged) == false)
             {
                 RotateOnAngle(angleChanged);
                 carPhysics.UpdatePhysics(angleChanged);
@@ -65,9 +64,9 @@ public class CarRotator : ServicesProviderRace
             timerEnableAutopilot.Start(DelayAutopilot);
     }
 
-    private bool IsRotateToWall()
+    private bool IsRotateToWall(float angle)
     {
-        return CollideDirecion != DirectionType.None;
+        return (CollideDirecion == DirectionType.Right && angle > 0) || (CollideDirecion == DirectionType.Left && angle < 0);
     }
     
     private void OnCollisionEnter(Collision collision)

@@ -22,6 +22,7 @@ public class CarVisualRotateWheelsControllers : ServicesProviderRace, IEventHand
     void Start () {
         carAxisInitializer = GetComponent<CarAxisInitializer>();
         carControllerMove = GetComponent<CarControllerMove>();
+        carRotator = GetComponent<CarRotator>();
 
         this.CalculateCircumferences(carAxisInitializer.WheelFL);
         this.CalculateCircumferences(carAxisInitializer.WheelFR);
@@ -65,8 +66,7 @@ public class CarVisualRotateWheelsControllers : ServicesProviderRace, IEventHand
 
     private void RotateWheel(MeshFilter wheel)
     {
-        // Steering angle is limited to ±30 degrees. carRotator is only set by a ControllerChanged
-        // event, so it is null until one arrives.
+        // Steering angle is limited to ±30 degrees.
         var limitAngle = Mathf.Clamp(carRotator.AngleLast, -30f, 30f);
         wheel.transform.localEulerAngles = new Vector3(wheel.transform.localEulerAngles.x, limitAngle - wheel.transform.localEulerAngles.z, wheel.transform.localEulerAngles.z);
     }

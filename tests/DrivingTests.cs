@@ -37,6 +37,8 @@ public class DrivingTests
 	[Fact]
 	public void PlayStartsTheRaceWithTheCarInItsColourAfterIntroAndCountdown()
 	{
+		var log = new System.IO.StringWriter();
+		Console.SetOut(log);
 		Play.Start();
 		Play.Player.BoughtCars["Sedan"].Add("red");
 		Play.Player.CarColors["Sedan"] = "red";
@@ -58,6 +60,7 @@ public class DrivingTests
 		Assert.Equal(GameState.Started, race.GameState);
 		Assert.True(car.GetComponent<CarControllerMove>().enabled && car.GetComponent<CarSteeringController>().enabled);
 		Assert.False(car.GetComponent<CarSwipeController>().enabled);
+		Assert.DoesNotContain("error:", log.ToString());
 		Assert.True(Kmh(car) > 5);
 		Assert.True(race.GetTimeLeft().TotalSeconds < 60);
 	}
@@ -210,7 +213,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void AutopilotStraightensOnlyNearTheRoadAndAWallStopsTurning()
+	public void AutopilotStraightensOnlyNearTheRoadAndAWallStopsTurningTowardIt()
 	{
 		var car = Race(() =>
 		{
@@ -227,9 +230,11 @@ public class DrivingTests
 		car.transform.rotation = Quaternion.identity;
 		car.transform.position = new Vector3(5.4f, 0, car.transform.position.z);
 		Play.Do("key D 0.2");
-		Play.Do("key A 0.2");
-		Play.Do("run 0.5");
 		Assert.InRange(Yaw(car), -0.5, 0.5);
+		Play.Do("key A 0.4");
+		Assert.True(Yaw(car) < -2);
+		Play.Do("run 0.5");
+		car.transform.rotation = Quaternion.identity;
 		car.transform.position = new Vector3(1, 0, car.transform.position.z);
 		Play.Do("key D 0.1");
 		Assert.True(Yaw(car) > 2);
