@@ -13,13 +13,15 @@ public static class Host
 {
 	public const string Help = "commands: run S | click NAME | key KEY S | touch X Y DX DY S | mouse X Y DX S | gui LABEL | guitext OLD NEW | ad finished|skipped|failed|notready | show | quit";
 
-	/// <summary>A new game: the scenes and assets registered, the first scene loaded.</summary>
+	/// <summary>A new game: the scenes and assets registered, the first scene loaded and its first frames run, as in the player.</summary>
 	public static void Start(string scene = "Garage")
 	{
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Engine.NewGame();
 		Scenes.Register();
 		Engine.Load(scene);
+		for (int i = 0; i < 10; i++)
+			Engine.Run(0);
 	}
 
 	public static string Execute(string line)
@@ -141,6 +143,9 @@ public static class Host
 		var s = new StringBuilder(new string(' ', depth * 2) + g.name);
 		if (depth == 0 && !(g.transform is RectTransform))
 			s.Append($" @({g.transform.position.x:0.#}, {g.transform.position.y:0.#}, {g.transform.position.z:0.#})");
+		var turn = g.transform is RectTransform ? g.transform.eulerAngles.z : depth == 0 && g.GetComponent<CameraController>() == null ? g.transform.eulerAngles.y : 0;
+		if (Mathf.Abs(turn - 180) < 179.5f)
+			s.Append($" rotation {(g.transform is RectTransform ? "z" : "y")} {(turn > 180.5f ? turn - 360 : turn):0}");
 		var body = g.GetComponent<Rigidbody>();
 		if (body != null && !body.isKinematic)
 			s.Append($" speed {body.velocity.magnitude * 3.6f:0} km/h");
@@ -151,8 +156,8 @@ public static class Host
 		var parts = clone ? g.GetComponentsInChildren<Component>() : g.GetComponents<Component>();
 		foreach (var text in parts.OfType<Text>().Where(t => t.enabled))
 			s.Append($" \"{text.text}\"");
-		foreach (var image in parts.OfType<Image>().Where(i => i.enabled && !clone))
-			s.Append(" image" + (image.sprite != null ? " " + image.sprite.name : "") + (image.color.r + image.color.g + image.color.b < 3 ? " " + image.color : ""));
+		foreach (var image in parts.OfType<Image>().Where(i => i.enabled && (!clone || i.sprite != null)))
+			s.Append(" image" + (image.sprite != null ? " " + image.sprite.name : "") + (image.color.r + image.color.g + image.color.b < 3 && !clone ? " " + image.color : ""));
 		foreach (var slider in parts.OfType<Slider>())
 			s.Append($" slider {slider.value:0.##}");
 		foreach (var animator in parts.OfType<Animator>().Where(a => a.Bools.Any()))
@@ -162,6 +167,8 @@ public static class Host
 		var renderer = parts.OfType<Renderer>().FirstOrDefault();
 		if (renderer != null && renderer.sharedMaterial != null)
 			s.Append($" material {renderer.sharedMaterial.name}{(renderer.sharedMaterial.shader?.name == "Standard" ? "" : "/" + renderer.sharedMaterial.shader?.name)} {renderer.sharedMaterial.color}{(renderer.enabled ? "" : " hidden")}{(renderer.lightmapIndex >= 0 ? $" lightmap {renderer.lightmapIndex} {renderer.lightmapScaleOffset}" : "")}");
+		if (renderer != null && (renderer.shadowCastingMode == UnityEngine.Rendering.ShadowCastingMode.Off || !renderer.receiveShadows))
+			s.Append(" shadows " + (renderer.receiveShadows ? "not cast" : renderer.shadowCastingMode == UnityEngine.Rendering.ShadowCastingMode.Off ? "off" : "not received"));
 		if (!clone)
 		{
 			foreach (var occlusion in parts.OfType<OcclisionVisible>())

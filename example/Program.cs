@@ -8,8 +8,6 @@ public static class Program
 	public static void Main(string[] args)
 	{
 		Host.Start(args.Length > 0 ? args[0] : "Garage");
-		// The scene's first frames run before any input, as in the player.
-		Engine.Run(0.2f);
 		Console.WriteLine(Host.Help);
 		string line;
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)

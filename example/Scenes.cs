@@ -274,6 +274,7 @@ static class Scenes
 		Btn("TasksButton", canvas, 100, 700, () => tasks.Container.SetActive(true));
 		Btn("TasksClose", canvas, 100, 640, () => tasks.Container.SetActive(false));
 		Generator<NoInternetGenerator>(canvas, "NoInternet", noInternetLabel);
+		Generator<GeneratorTaskUi>(canvas, "TaskDoneLabels", taskDoneLabel);
 		Obj("CheatMenu").Add<CheateMenu>();
 	}
 
@@ -410,6 +411,7 @@ static class Scenes
 		var lightMap = lit.Add<LightMapData>();
 		Btn("FillLightmapData", canvas, 100, 700, () => { lightMap.FillData = true; lit.BroadcastMessage("OnDrawGizmos"); });
 		Btn("CopyLightmapped", canvas, 100, 650, () => Object.Instantiate(lit));
+		Btn("DisableCastShadow", canvas, 100, 600, () => { lightMap.DisableCastShadow = true; lit.BroadcastMessage("OnDrawGizmos"); });
 
 		var spawner = Obj("CarSpawner", null, new Vector3(30, 0, 0)).Add<CarSpawnerTest>(s => s.CarPrefabs = trafficCars.ToList());
 		Btn("Cars3", canvas, 100, 550, () => spawner.CountChanged("3"));

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 public class BuildTests
@@ -23,5 +25,18 @@ public class BuildTests
 		Assert.Contains("CarItem(Clone) \"Coupe\"", show);
 		Assert.Equal(3, show.Split("task: ").Length - 1);
 		Assert.DoesNotContain("error", log.ToString());
+	}
+
+	[Fact]
+	public void TasksClickedRightAfterTheStartShowTheirTextsWithoutErrors()
+	{
+		var log = new StringWriter();
+		Console.SetOut(log);
+		PlayerPrefs.DeleteAll();
+		Host.Start();
+		Host.Execute("click TasksButton");
+		var show = Host.Execute("show");
+		Assert.DoesNotContain("error", log.ToString());
+		Assert.Equal(3, Regex.Matches(show, "\n    Task\\d \"[^\"]+\"").Count);
 	}
 }

@@ -234,4 +234,19 @@ public class DrivingTests
 		Play.Do("key D 0.1");
 		Assert.True(Yaw(car) > 2);
 	}
+
+	[Fact]
+	public void ShowPrintsTheCountdownDigitAndHowHelmNeedleAndCarAreTurned()
+	{
+		Play.Start("Main");
+		Play.Find<CutScene>().Seconds = 0.1f;
+		Play.Do("run 1.4");
+		Assert.Contains("Number(Clone) image 2\n", Play.Do("show"));
+		Play.Do("run 2.1");
+		Play.Do("touch 250 250 8 0 0.3");
+		var show = Play.Do("show");
+		Assert.Matches(@"\n  Helm rotation z -\d+ #HelmImage", show);
+		Assert.Matches(@"\n  Needle rotation z \d+ image needle", show);
+		Assert.Matches(@"\nSedan\(Clone\) @\(.+\) rotation y \d+ speed", show);
+	}
 }

@@ -194,4 +194,13 @@ public class TasksTests
 		Play.Player.TasksData.DistanceBackwardRaces = 1600;
 		Assert.Contains("task: Drive 0 m more against traffic", Play.Do("show"));
 	}
+
+	[Fact]
+	public void ATaskFinishedInTheGarageShowsItsPopup()
+	{
+		Play.Start();
+		var first = Tasks[0].GetDescription(Loader);
+		Play.Do("key T 0.3");
+		Assert.Contains($"TaskDoneLabel(Clone) \"{first}\"", Play.Do("show"));
+	}
 }

@@ -156,4 +156,16 @@ public class ToolsTests
 		Assert.Equal(new Vector3(0, 180, 0), camera.CameraRotation);
 		Assert.Equal(Quaternion.Euler(0, 180, 0), camera.transform.rotation);
 	}
+
+	[Fact]
+	public void DisableCastShadowTurnsTheLightmappedShadowsOffOnce()
+	{
+		Tools();
+		Assert.DoesNotContain("shadows", Play.Do("show"));
+		Play.Do("click DisableCastShadow");
+		Assert.False(Play.Find<LightMapData>().DisableCastShadow);
+		var show = Play.Do("show");
+		Assert.Contains("  lit_a material Brick (1, 0, 0, 1) lightmap 0 (0, 0, 0, 0) shadows off\n", show);
+		Assert.Contains("  lit_b material Brick (1, 0, 0, 1) lightmap 1 (0, 0, 0, 0) shadows off\n", show);
+	}
 }
