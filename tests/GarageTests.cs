@@ -27,7 +27,6 @@ public class GarageTests
 		Play.Do("click SwipeButton");
 		Play.Do("quit");
 		Host.Start();
-		Engine.Run(0.2f);
 		var show = Show;
 		Assert.Contains("player: coins 500, car Coupe, race index 0, controls Swipe", show);
 		Assert.Contains("bought: Sedan [white], Coupe [white]", show);

@@ -11,7 +11,6 @@ static class Play
 	{
 		PlayerPrefs.DeleteAll();
 		Host.Start(scene);
-		Engine.Run(0.2f);
 	}
 
 	public static string Do(string command) => Host.Execute(command);

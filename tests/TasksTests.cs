@@ -126,7 +126,6 @@ public class TasksTests
 		var saved = JsonConvert.SerializeObject(Play.Player.TasksData, json);
 		Play.Do("quit");
 		Host.Start();
-		Engine.Run(0.2f);
 		Assert.Equal(3, Tasks.Count);
 		Tasks.RemoveAt(2);
 		Assert.Equal(saved, JsonConvert.SerializeObject(Play.Player.TasksData, json));
