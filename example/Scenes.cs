@@ -88,6 +88,7 @@ static class Scenes
 		var physics = car.Add<WheelsPhysics>(w => { w.M_WheelColliders = wheels.Select(x => x.GetComponent<WheelCollider>()).ToArray(); w.m_SlipLimit = 0.3f; });
 		Set(physics, "m_SpeedType", SpeedType.KPH);
 		Set(physics, "m_SteerHelper", 1f);
+		Set(physics, "m_FullTorqueOverAllWheels", 6000f);
 	}
 
 	static GameObject TrafficCar(string name, Vector3 size)

@@ -31,7 +31,7 @@ public class ArrowSpeedUi : MonoBehaviour, IEventHandler
 			var currentSpeed = Helper.M_SToKm_H(moveController.SpeedCurrent);
             rectTransform.rotation = Quaternion.Euler(0,
 													  0,
-													  Mathf.Lerp(Mathf.Lerp(90, -90, currentSpeed/400), rectTransform.rotation.z, Time.deltaTime));
+													  Mathf.LerpAngle(Mathf.Lerp(90, -90, currentSpeed/400), rectTransform.eulerAngles.z, Time.deltaTime));
 			
         }
     }

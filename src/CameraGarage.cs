@@ -98,14 +98,14 @@ public class CameraGarage : MonoBehaviour
         // Speed decays toward zero each frame by a fraction of deltaTime.
         rotSpeed = Mathf.Lerp(rotSpeed, 0, Time.deltaTime);
 
-        // Wraps the ratio into 0..1 before adding, so the camera loops around the closed spline;
-        // e.g. 0.98 + 0.05 becomes 0.03.
+        // Wraps the ratio into 0..1 when the step crosses an end, so the camera loops around the
+        // closed spline; e.g. 0.98 + 0.05 becomes 0.03.
         if (Cursor.DistanceRatio + rotSpeed > 1)
             Cursor.DistanceRatio = Cursor.DistanceRatio + rotSpeed - 1;
-        if (Cursor.DistanceRatio + rotSpeed < 0)
+        else if (Cursor.DistanceRatio + rotSpeed < 0)
             Cursor.DistanceRatio = Cursor.DistanceRatio + rotSpeed + 1;
-
-        Cursor.DistanceRatio += rotSpeed;
+        else
+            Cursor.DistanceRatio += rotSpeed;
 
         // The showroom centre is assumed at the world origin.
         Camera.main.transform.LookAt(Vector3.zero);

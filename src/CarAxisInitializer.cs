@@ -20,9 +20,9 @@ public class CarAxisInitializer : MonoBehaviour {
 
     public GameObject CenterWheels { get; private set; }
     /// <summary>
-    /// The mesh's full height is used as the radius.
+    /// Half the mesh's height.
     /// </summary>
-    public float WheelRadius { get { return WheelRR.mesh.bounds.size.y; } }
+    public float WheelRadius { get { return WheelRR.mesh.bounds.extents.y; } }
     float c { get { return Vector3.Distance(PivotCarBody, WheelRR.transform.position); } }
 
     private float alpha;
@@ -81,7 +81,7 @@ public class CarAxisInitializer : MonoBehaviour {
     /// <param name="springHeight"> сжимаем пружину</param>
     float GetB(float springHeight)
     {
-        return Mathf.Sqrt(springHeight * springHeight + c * c - 2 * springHeight * c * Mathf.Cos(alpha));
+        return Mathf.Sqrt(springHeight * springHeight + c * c - 2 * springHeight * c * Mathf.Cos(alpha * Mathf.Deg2Rad));
     }
 
     private void Update()

@@ -45,7 +45,10 @@ public class CarDeclinationPhysics : MonoBehaviour {
     }
 
     public float GetCentrifugalForce(float angle) {
-        // Divides by the turn radius, which is infinite at zero angle and yields zero force.
+        // Divides by the turn radius, which is infinite at zero angle and yields zero force; a car
+        // at rest has no radius and no force.
+        if (carControllerMove.SpeedCurrent == 0)
+            return 0;
         return GetComponent<Rigidbody>().mass * carControllerMove.SpeedCurrent * carControllerMove.SpeedCurrent / GetRadiusCircle(angle);
     }
 

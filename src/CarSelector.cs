@@ -161,6 +161,8 @@ public class CarSelector : ServicesProviderCommon
         // Destroy takes effect at frame end; the old and new car briefly coexist.
         if (VisibleInstanceCar != null)
         {
+            // The body's material is this car's own instance, made below.
+            Destroy(VisibleInstanceCar.GetComponent<CarDeclinationPhysics>().CarBody.GetComponent<MeshRenderer>().sharedMaterial);
             Destroy(VisibleInstanceCar.gameObject);
         }
 

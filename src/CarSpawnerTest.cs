@@ -48,13 +48,17 @@ public class CarSpawnerTest : MonoBehaviour
     
     public void CountChanged(string count)
     {
-        // Bound to a text field; text that is not a number throws.
-        Count = int.Parse(count);
+        // Bound to a text field; text that is not a number leaves the count as it is.
+        int value;
+        if (int.TryParse(count, out value))
+            Count = value;
     }
     
     public void IndexChanged(string prefabIndex)
     {
-        PrefabIndex = int.Parse(prefabIndex);
+        int value;
+        if (int.TryParse(prefabIndex, out value) && value >= 0 && value < CarPrefabs.Count)
+            PrefabIndex = value;
     }
 
     private void Update()

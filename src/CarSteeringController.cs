@@ -97,7 +97,7 @@ public class CarSteeringController : ControllerSwitcher
             
             // Only the start of a touch must land on the wheel; the drag is then followed anywhere
             // on screen.
-            if (isSwipe == false && IsTapOnHelm(touch.position))
+            if (isSwipe == false && touch.phase == TouchPhase.Began && IsTapOnHelm(touch.position))
                 isSwipe = true;
             
             if (isSwipe)

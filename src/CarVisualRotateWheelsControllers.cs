@@ -40,8 +40,8 @@ public class CarVisualRotateWheelsControllers : ServicesProviderRace, IEventHand
 
     void CalculateCircumferences(MeshFilter wheel)
     {
-        // Full mesh height is used as the radius, matching CarAxisInitializer.WheelRadius.
-        var radius = wheel.GetComponent<MeshRenderer>().bounds.size.y;
+        // Half the mesh height, as CarAxisInitializer.WheelRadius.
+        var radius = wheel.GetComponent<MeshRenderer>().bounds.extents.y;
         var circumference = 2 * Mathf.PI * radius;
 
         // Add throws if the same wheel mesh is registered twice.

@@ -37,6 +37,7 @@ public class EndlessRoad : MonoBehaviour, IEventHandler {
 				tmp.name = "Road" + counter;
 				created = true;
 				counter++;
+				tmp.GetComponent<EndlessRoad>().counter = counter;
 			}
 			if ((car.transform.position - BornPoint.position).z > distance) {
 				Destroy(gameObject);

@@ -124,7 +124,7 @@ public class Helper
 
     /// <summary>
     /// Draws editable IMGUI fields for settings rows and writes edits back; non-string values are
-    /// parsed as floats and throw on invalid text. Returns the last row's y.
+    /// parsed as floats and keep their value while the text is not a number. Returns the last row's y.
     /// </summary>
     public static float DrawSettings(Dictionary<string, Dictionary<string, object>> settings, float yStartPosition = 40,
         float xStartPosition = 200)
@@ -138,9 +138,9 @@ public class Helper
         {
             KeyValuePair<string,Dictionary<string,object>> dataSetting = settings.ElementAt(i);
             NextLine();
-            // Each row starts at x 0, and the first cell moves it to 200 for the name, then 400
-            // for values.
-            xPosition = 0;
+            // Each row starts a cell left of xStartPosition, and the first cell moves it to
+            // xStartPosition for the name, then 200 further for values.
+            xPosition = xStartPosition - 200;
             for (int j = 0; j < dataSetting.Value.Count; j++)
             {
                 KeyValuePair<string, object> pair = dataSetting.Value.ElementAt(j);
@@ -158,7 +158,9 @@ public class Helper
 
                     if (!(pair.Value is string))
                     {
-                        dataSetting.Value[pair.Key] = float.Parse(GUI.TextField(new Rect(xPosition, yPosition, 100, 40), pair.Value.ToString(), 25));
+                        float value;
+                        if (float.TryParse(GUI.TextField(new Rect(xPosition, yPosition, 100, 40), pair.Value.ToString(), 25), out value))
+                            dataSetting.Value[pair.Key] = value;
                     }
                     else
                     {

@@ -93,7 +93,8 @@ public class LightMapData : MonoBehaviour
         for (int i = 0; i < infos.Length; i++)
         {
             RendererInfo info = infos[i];
-            info.renderer.lightmapIndex = info.lightmapIndex + lightmapOffsetIndex;
+            // A renderer saved without a lightmap (-1) stays without one.
+            info.renderer.lightmapIndex = info.lightmapIndex < 0 ? info.lightmapIndex : info.lightmapIndex + lightmapOffsetIndex;
             info.renderer.lightmapScaleOffset = info.lightmapOffsetScale;
         }
     }

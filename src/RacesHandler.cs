@@ -142,6 +142,7 @@ public class RacesHandler : ServicesProviderRace, IEventHandler
 			{
 				Time.timeScale = 1;
 				PlayerState = PlayerState.None;
+				IsTimeOut = false;
 
 				float raceTimeAdditionalSeconds = (float)SettingsHolder.Settings["revive"]["addTime"]["values"];
 				addTime += raceTimeAdditionalSeconds;

@@ -22,12 +22,16 @@ public class RoadManagerTest : MonoBehaviour
     
     public void Text_Changed(string count)
     {
-        Count = int.Parse(count);
+        int value;
+        if (int.TryParse(count, out value))
+            Count = value;
     }
     
     public void IndexChanged(string prefabIndex)
     {
-        indexTileSpawn = int.Parse(prefabIndex);
+        int value;
+        if (int.TryParse(prefabIndex, out value) && value >= 0 && value < Tiles.Count)
+            indexTileSpawn = value;
     }
     
     private void Update()

@@ -66,7 +66,7 @@ public class RoadTile : MonoBehaviour
 
 	void RandomRotate()
 	{
-		var index = new System.Random((int)System.DateTime.Now.Ticks).Next(VariantAngles.Count - 1);
+		var index = new System.Random((int)System.DateTime.Now.Ticks).Next(VariantAngles.Count);
 		var coef = VariantAngles[index];
 		transform.Rotate(new Vector3(0, coef, 0));
 	}

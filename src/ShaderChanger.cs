@@ -34,7 +34,9 @@ public class ShaderChanger : MonoBehaviour
 
 	public void ChangeMaterialIndex(string index)
 	{
-		meterialCariIndex = int.Parse(index);
+		int value;
+		if (int.TryParse(index, out value) && value >= 0 && value < Cars.Count)
+			meterialCariIndex = value;
 	}
 
 	public void ChangeMaterialCar()

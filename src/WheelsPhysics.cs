@@ -89,7 +89,7 @@ public class WheelsPhysics : ServicesProviderRace
     public void ForceSpeedForward(float speedZ)
     {
         var velocity = transform.InverseTransformDirection(Rigidbody.velocity);
-        Vector3 velocityNew = new Vector3(Rigidbody.velocity.x, Rigidbody.velocity.y, speedZ);
+        Vector3 velocityNew = transform.TransformDirection(new Vector3(velocity.x, velocity.y, speedZ));
         ForceSpeed(velocityNew);
     }
 
@@ -186,6 +186,11 @@ public class WheelsPhysics : ServicesProviderRace
     {
 
         float thrustTorque;
+        // Wheels the drive type leaves out keep no reverse torque from an earlier brake.
+        for (int i = 0; i < 4; i++)
+        {
+            M_WheelColliders[i].motorTorque = 0f;
+        }
         switch (m_CarDriveType)
         {
             case CarDriveType.FourWheelDrive:
@@ -295,7 +300,7 @@ public class WheelsPhysics : ServicesProviderRace
 
     /// <summary>
     /// Called once per driven wheel per step: slip at or above the limit removes a quarter
-    /// increment, otherwise a full increment is added.
+    /// increment, otherwise a full increment is added, up to m_FullTorqueOverAllWheels.
     /// </summary>
     private void AdjustTorque(float forwardSlip)
     {
@@ -311,6 +316,7 @@ public class WheelsPhysics : ServicesProviderRace
             m_CurrentTorque += this.Acceleration;
             if (m_CurrentTorque > m_FullTorqueOverAllWheels)
             {
+                m_CurrentTorque = m_FullTorqueOverAllWheels;
             }
         }
 

@@ -211,6 +211,7 @@ namespace UnityEngine
 		}
 
 		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
+		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 		public void Rotate(Vector3 eulers) => localRotation = localRot * Quaternion.Euler(eulers);
 		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 

@@ -77,6 +77,7 @@ public class DrivingTests
 		Assert.InRange(Kmh(car), 71.5f, 73);
 		Play.Do("run 0.4");
 		Assert.InRange(Kmh(car), 71.5f, 73);
+		Assert.All(car.GetComponentsInChildren<WheelCollider>(), w => Assert.True(w.motorTorque <= 1500));
 	}
 
 	[Fact]
@@ -85,15 +86,15 @@ public class DrivingTests
 		var car = Race();
 		var steering = car.GetComponent<CarSteeringController>();
 		var helm = Play.Named("Helm").transform;
-		Play.Do("touch 1000 600 8 0 0.3");
+		Play.Do("touch 500 250 -20 0 0.3");
 		Assert.Equal(0, steering.AngleHelm);
 		Assert.Equal(0, Yaw(car), 1);
 
 		var wheel = Part(car, "WheelRL").localRotation;
-		Engine.Run(0.3f, () => Input.SetTouches(new Touch { position = new Vector2(250, 250), deltaPosition = new Vector2(8, 0), phase = TouchPhase.Moved }));
+		Play.Do("touch 250 250 8 0 0.3");
 		Assert.True(Part(car, "Body").localEulerAngles.z != 0);
+		Assert.Equal(Mathf.Atan(0.3f / 0.8f) * Mathf.Rad2Deg, car.GetComponent<CarAxisInitializer>().GetAngleBody(0.3f), 2);
 		Assert.True(Mathf.Abs(Part(car, "WheelFL").localEulerAngles.y - Part(car, "WheelRL").localEulerAngles.y) > 10);
-		Input.SetTouches();
 		Play.Do("run 0.1");
 		Assert.InRange(steering.AngleHelm, 5, 30);
 		Assert.Equal(360 - steering.AngleHelm, helm.rotation.eulerAngles.z, 1);
@@ -102,6 +103,8 @@ public class DrivingTests
 		Play.Do("run 0.5");
 		Assert.True(Yaw(car) > 3);
 		Assert.True(car.transform.position.x > x);
+		car.GetComponent<Rigidbody>().velocity = Vector3.zero;
+		Assert.Equal(0, car.GetComponent<CarDeclinationPhysics>().GetCentrifugalForce(5));
 	}
 
 	[Fact]
@@ -116,7 +119,7 @@ public class DrivingTests
 		Assert.All(tiles, t => Assert.True(t.transform.position.z > z - 75));
 		Assert.All(tiles, t => Assert.Equal(new[] { true, true, false }, t.Walls.Select(w => w.gameObject.activeSelf)));
 		Assert.Null(Play.Named("CitySegment"));
-		Assert.NotNull(Play.Named("Road0"));
+		Assert.NotNull(Play.Named("Road1"));
 		var camera = Camera.main.transform.position;
 		var city = tiles.SelectMany(t => t.OclOjbects).ToList();
 		bool Near(OcclisionVisible o) => Vector3.Distance(camera, o.transform.position) <= (o.ObjectType == ObjectType.Big ? 400 : 150);

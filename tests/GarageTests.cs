@@ -217,6 +217,8 @@ public class GarageTests
 	[Fact]
 	public void TheSettingsEditorOpensATableAndAnEditedValueIsWhatTheGameReads()
 	{
+		var log = new System.IO.StringWriter();
+		System.Console.SetOut(log);
 		Play.Start();
 		Assert.DoesNotContain("{160}", Show);
 		Play.Do("gui cars");
@@ -230,6 +232,7 @@ public class GarageTests
 		Assert.Equal(170f, Play.Settings.Settings["cars"]["speed"]["Sedan"]);
 		Play.Do("gui cars");
 		Assert.DoesNotContain("{170}", Show);
+		Assert.DoesNotContain("error:", log.ToString());
 	}
 
 	[Fact]

@@ -56,13 +56,14 @@ public class ToolsTests
 	public void LightmapsComeBackAfterTheSceneOnesOnlyWhenCaptured()
 	{
 		Tools();
+		Play.Named("lit_b").GetComponent<MeshRenderer>().lightmapIndex = -1;
 		Play.Do("click CopyLightmapped");
 		Play.Do("click FillLightmapData");
 		Assert.False(Play.Find<LightMapData>().FillData);
 		Play.Do("click CopyLightmapped");
 		var copies = Clones("Lightmapped").Select(c => c.GetComponentsInChildren<MeshRenderer>().Select(r => r.lightmapIndex)).ToArray();
-		Assert.Equal(new[] { 0, 1 }, copies[0]);
-		Assert.Equal(new[] { 2, 3 }, copies[1]);
+		Assert.Equal(new[] { 0, -1 }, copies[0]);
+		Assert.Equal(new[] { 2, -1 }, copies[1]);
 		Assert.Equal(2, LightmapSettings.lightmaps.Length);
 	}
 
@@ -113,6 +114,10 @@ public class ToolsTests
 		Play.Do("click Tiles3");
 		Assert.Equal(new[] { 25f }, Clones("Tile1").Select(t => t.transform.position.z));
 		Assert.Equal(new[] { 75f, 125f }, Clones("Tile2").Select(t => t.transform.position.z));
+		Play.Find<RoadManagerTest>().Tiles[1].GetComponent<RoadTile>().VariantAngles.Add(180);
+		Play.Find<RoadManagerTest>().Text_Changed("30");
+		Play.Do("run 1");
+		Assert.Contains(Clones("Tile2"), t => t.transform.eulerAngles.y > 90);
 	}
 
 	[Fact]
