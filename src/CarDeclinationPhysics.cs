@@ -11,7 +11,7 @@ public class CarDeclinationPhysics : MonoBehaviour {
     /// <summary>
     /// Converts kg/cm to N/m: 150 kg/cm gives 150 * 100 * 9.8 = 147000.
     /// </summary>
-    float gasSpringerCyan { get { return GasSpringerK * 100 * 9.8f; } }
+    float gasSpringerStiffness { get { return GasSpringerK * 100 * 9.8f; } }
 
     CarAxisInitializer carAxisInitializer;
     CarRotator carControllerRotate;
@@ -67,6 +67,6 @@ public class CarDeclinationPhysics : MonoBehaviour {
     public float GetSqueezeGasSpringer(float forse)
     {
         // The force is split evenly across four springs.
-        return forse / (gasSpringerCyan * 4);
+        return forse / (gasSpringerStiffness * 4);
     }
 }

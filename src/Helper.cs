@@ -23,10 +23,10 @@ public class Helper
 
     public static GameObject FindCommonServicesObject()
     {
-        var raceServicesGameObject = GameObject.FindGameObjectWithTag("CommonServices");
-        NullCheck(raceServicesGameObject);
+        var commonServicesGameObject = GameObject.FindGameObjectWithTag("CommonServices");
+        NullCheck(commonServicesGameObject);
 
-        return raceServicesGameObject;
+        return commonServicesGameObject;
     }
 
     public static GameObject FindGarageServicesObject()

@@ -29,10 +29,10 @@ public class ProximityRaces : TaskBase
 		if (iEvent is NearCarMovedEvent)
 		{
 			var currentValue = servicesProviderCommon.CommonDataLoader.PlayerData.TasksData.ProximityCarsRaces;
-			var disatance = currentValue - proximityCarsRacesInit;
+			var newPasses = currentValue - proximityCarsRacesInit;
 			// Compares the int difference with the float target, so a target of 5 finishes on the
 			// fifth new pass.
-			if (disatance >= TargetValue)
+			if (newPasses >= TargetValue)
 			{
 				IsFinished = true;
 			}

@@ -6,7 +6,7 @@ public class ShaderChanger : MonoBehaviour
 {
 	public List<Material> Materials;
 	public List<Material> Cars; 
-	int meterialCariIndex;
+	int materialCarIndex;
 
 	void Start()
 	{
@@ -36,7 +36,7 @@ public class ShaderChanger : MonoBehaviour
 	{
 		int value;
 		if (int.TryParse(index, out value) && value >= 0 && value < Cars.Count)
-			meterialCariIndex = value;
+			materialCarIndex = value;
 	}
 
 	public void ChangeMaterialCar()
@@ -44,7 +44,7 @@ public class ShaderChanger : MonoBehaviour
 		var cars = FindObjectsOfType<CarLod>().ToList();
 		foreach (var car in cars)
 		{
-			car.LodMaterial = Cars[meterialCariIndex];
+			car.LodMaterial = Cars[materialCarIndex];
 		}
 	}
 }

@@ -76,8 +76,8 @@ public class TasksService : ServicesProviderCommon, IEventHandler
 			var newTask = CreateInstanceTask(taskType, targetValue, taskReward,this);
 			// A template counts as a duplicate only when type, target and reward all match, and
 			// then it is dropped.
-			bool taskEqual = TaskTemplates.All(templateTask => !IsEqualTask(templateTask, newTask));
-			if (taskEqual)
+			bool isNewTemplate = TaskTemplates.All(templateTask => !IsEqualTask(templateTask, newTask));
+			if (isNewTemplate)
 			{
 				TaskTemplates.Add(newTask);
 			}
@@ -165,7 +165,7 @@ public class TasksService : ServicesProviderCommon, IEventHandler
 	private bool IsEqualTask(TaskBase a, TaskBase b)
 	{
 		bool isSameType = a.GetType() == b.GetType();
-		bool isTasksFinishedOnce = a.Reward == b.Reward && a.TargetValue == b.TargetValue;
-		return isSameType && isTasksFinishedOnce;
+		bool isSameValues = a.Reward == b.Reward && a.TargetValue == b.TargetValue;
+		return isSameType && isSameValues;
 	}
 }
