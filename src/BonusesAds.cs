@@ -26,7 +26,6 @@ public class BonusesAds : ServicesProviderCommon, IEventHandler
 
 	public bool IsHasBonus(AdsType key)
 	{
-		bool active = true;
-		return bonuses.ContainsKey(key) && bonuses[key] == active;
+		return bonuses.ContainsKey(key) && bonuses[key];
 	}
 }

@@ -43,7 +43,7 @@ public class CameraGarage : MonoBehaviour
                 }
                 else if (Input.GetTouch(0).phase == TouchPhase.Moved)
                 {
-                    rotAdd = GetDeltaInput((Vector2)Input.GetTouch(0).position);
+                    rotAdd = GetDeltaInput(Input.GetTouch(0).position);
                 }
 
                 // Dragging left gives positive speed; delta is scaled by frame time and divided by

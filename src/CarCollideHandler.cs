@@ -86,12 +86,12 @@ public class CarCollideHandler : ServicesProviderRace, IEventHandler {
 
     private bool IsSideCollision(Collision collision)
     {
-        return collision.collider.gameObject.layer == LayerMask.NameToLayer("SideCollider"); ;
+        return collision.collider.gameObject.layer == LayerMask.NameToLayer("SideCollider");
     }
 
     private bool IsHeadCollision(Collision collision)
     {
-        return collision.collider.gameObject.layer == LayerMask.NameToLayer("HeadCollider"); ;
+        return collision.collider.gameObject.layer == LayerMask.NameToLayer("HeadCollider");
     }
 
     private void CollistinHandler(Collision collision)
@@ -113,7 +113,7 @@ public class CarCollideHandler : ServicesProviderRace, IEventHandler {
 
     private float GetDamageSide()
     {
-        var defaultValue = (float)SettingsHolder.Settings["cars"]["damageSide"][carInfo.Name];
+        var defaultValue = (float)SettingsHolder.Settings["cars"][damageSideKey][carInfo.Name];
 
         // The durability bonus halves damage per side hit, so twice as many hits are survived.
         if (BonusesAds.IsHasBonus(AdsType.DoubleDurabilityBeforeRace))

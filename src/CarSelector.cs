@@ -56,7 +56,7 @@ public class CarSelector : ServicesProviderCommon
 
             GameObject prefab = prefabCarPair.Value;
             string carName = prefabCarPair.Key;
-            uiItem.Text.text = carName.ToString();
+            uiItem.Text.text = carName;
             uiItem.Image.sprite = prefab.GetComponent<CarInfo>().UiSprite;
             // The car's saved colour key is assumed to exist in PlayerData for every prefab.
             uiItem.ColorKey = CommonDataLoader.PlayerData.GetCarColorKey(carName);
@@ -111,7 +111,7 @@ public class CarSelector : ServicesProviderCommon
         _colorsUIItems.Clear();
         // Skips the first colour key, the factory colour, so it is not listed for sale.
         IEnumerable<string> colorKeys = SettingsHolder.Settings["colors"].First().Value.Keys.Skip(1);
-        foreach (string colorKey in colorKeys.ToList().ConvertAll(x => x.ToString()))
+        foreach (string colorKey in colorKeys)
         {
             Dictionary<string, Dictionary<string, object>> colorsSettings = SettingsHolder.Settings["colors"];
             string name = colorsSettings["name"][colorKey].ToString();

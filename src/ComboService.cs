@@ -118,11 +118,11 @@ public class ComboService : ServicesProviderRace, IEventHandler
 
 	private void LogicProximity(Vector3 direction)
 	{
-		GameObject nearCarFake = null;
+		GameObject trackedCar = null;
 
 		// With no car tracked on this side, the ray looks for a new one, skipping cars counted
 		// recently.
-		if (!carDirection.TryGetValue(direction, out nearCarFake))
+		if (!carDirection.TryGetValue(direction, out trackedCar))
 		{
 			GameObject nearCar = GetNearCar(direction);
 			if (nearCar != null && oldNears.Contains(nearCar) == false)
@@ -139,7 +139,7 @@ public class ComboService : ServicesProviderRace, IEventHandler
 			return;
 		}
 
-		if (nearCarFake == null)
+		if (trackedCar == null)
 		{
 			carDirection.Remove(direction);
 			return;
@@ -149,8 +149,7 @@ public class ComboService : ServicesProviderRace, IEventHandler
 		// along z.
 		if (!GetNearCar(direction))
 		{
-			var nearCar = nearCarFake;
-			bool isBackCar = nearCar.transform.position.z < car.transform.position.z;
+			bool isBackCar = trackedCar.transform.position.z < car.transform.position.z;
 			if (isBackCar)
 			{
 				carDirection.Remove(direction);

@@ -12,7 +12,7 @@ public class GameEventSystem : MonoBehaviour
     private List<IEventHandler> eventHandlers = new List<IEventHandler>();
     private List<EventByFrame> oldEvents = new List<EventByFrame>();
     private List<EventByFrame> newEvents = new List<EventByFrame>();
-    private bool start = false;
+    private bool isRaising = false;
     private void Awake()
     {
         Init();
@@ -47,7 +47,7 @@ public class GameEventSystem : MonoBehaviour
     {
         // While Update is raising events, new ones go to a separate list so the list being
         // enumerated is not modified mid-loop.
-        if(start)
+        if(isRaising)
         {
             newEvents.Add(new EventByFrame { GameEvent = newGameEvent, frame = Time.frameCount });
         }
@@ -59,10 +59,8 @@ public class GameEventSystem : MonoBehaviour
 
     void Update()
     {
-        var anyEvents = oldEvents.Any();
-
         // Handlers that add events during Raise land in newEvents via this flag.
-        start = true;
+        isRaising = true;
 
         List<EventByFrame> raisedEvents = new List<EventByFrame>();
 
@@ -78,12 +76,7 @@ public class GameEventSystem : MonoBehaviour
             oldEvents.Remove(raised);
         }
 
-        start = false;
-
-        if (!anyEvents)
-        {
-            anyEvents = newEvents.Any();
-        }
+        isRaising = false;
 
         // Events added during raising are merged after the raise, so they fire no sooner than next
         // frame.

@@ -56,13 +56,12 @@ public class InitializeCityObjects : MonoBehaviour
                     // Removes any old OcclisionVisible first, so each object ends up with exactly
                     // one.
                     RemoveAll(ch, typeof(OcclisionVisible));
-                    var tmp = ch.GetComponent<OcclisionVisible>();
-                    tmp =  obj.AddComponent<OcclisionVisible>();
+                    var occlisionVisible = obj.AddComponent<OcclisionVisible>();
 
                     // Names containing build, tower or floor count as Big; everything else counts
                     // as Small.
-                    var ampl = name.Contains("build") || name.Contains("tower") || name.Contains("floor");
-                    tmp.ObjectType = ampl ? ObjectType.Big : ObjectType.Small;
+                    var isBig = name.Contains("build") || name.Contains("tower") || name.Contains("floor");
+                    occlisionVisible.ObjectType = isBig ? ObjectType.Big : ObjectType.Small;
 
                     // Bounds come from the shared mesh in local space and are read before the
                     // colliders are replaced.
@@ -73,7 +72,6 @@ public class InitializeCityObjects : MonoBehaviour
                     RemoveAll(ch, typeof(BoxCollider));
 
                     var newBoxCollider = ch.gameObject.AddComponent<BoxCollider>();
-                    var scale = ch.transform.localScale.z;
                     // The collider is a tenth of the mesh bounds, e.g. 20x8x4 gives 2x0.8x0.4.
                     newBoxCollider.size = bounds / 10;
                     
@@ -106,14 +104,14 @@ public class InitializeCityObjects : MonoBehaviour
         {
             InitForStaticBathing = false;
             var all = GetComponentsInChildren<MeshRenderer>().ToList();
-            var spruced = new List<MeshRenderer>();
+            var batchedRenderers = new List<MeshRenderer>();
 
             // Only the first renderer for each distinct material set gets a DynamicBatching.
             foreach (var meshRender in all)
             {
-                if (spruced.All(x => !EqualMat(x.sharedMaterials, meshRender.sharedMaterials)))
+                if (batchedRenderers.All(x => !EqualMat(x.sharedMaterials, meshRender.sharedMaterials)))
                 {
-                    spruced.Add(meshRender);
+                    batchedRenderers.Add(meshRender);
                     RemoveAll(meshRender, typeof(DynamicBatching));
                     meshRender.gameObject.AddComponent<DynamicBatching>();
                 }

@@ -26,7 +26,6 @@ public class LoadingScreen : MonoBehaviour
             // Progress runs 0..1, so pRounded ranges 0..100.
             float p = async.progress * 100f;
             pRounded = Mathf.RoundToInt(p);
-            string perc = pRounded.ToString();
             UpdateUI();
             yield return true;
         }

@@ -49,8 +49,8 @@ public class WheelsPhysics : ServicesProviderRace
     private Rigidbody m_Rigidbody_holder;
     private const float k_ReversingThreshold = 0.01f;
 
-    private float sleep;
-    private float accelerate;
+    private float slipTime;
+    private float accelerateTime;
     private float max;
 
     public Rigidbody Rigidbody { get { return GetRigidBody(); } }
@@ -222,10 +222,8 @@ public class WheelsPhysics : ServicesProviderRace
             }
             else if (footbrake > 0)
             {
-                {
-                    M_WheelColliders[i].brakeTorque = 0f;
-                    M_WheelColliders[i].motorTorque = -m_ReverseTorque * footbrake;
-                }
+                M_WheelColliders[i].brakeTorque = 0f;
+                M_WheelColliders[i].motorTorque = -m_ReverseTorque * footbrake;
             }
         }
     }
@@ -307,12 +305,12 @@ public class WheelsPhysics : ServicesProviderRace
         // Once torque drops below zero it is never reduced further, only raised again.
         if (forwardSlip >= this.m_SlipLimit && m_CurrentTorque >= 0)
         {
-            sleep += Time.deltaTime;
+            slipTime += Time.deltaTime;
             m_CurrentTorque -= this.Acceleration / 4;
         }
         else
         {
-            accelerate += Time.deltaTime;
+            accelerateTime += Time.deltaTime;
             m_CurrentTorque += this.Acceleration;
             if (m_CurrentTorque > m_FullTorqueOverAllWheels)
             {
@@ -320,8 +318,8 @@ public class WheelsPhysics : ServicesProviderRace
             }
         }
 
-        // sleep starts at zero, so this ratio is infinite until the first slipping step.
-        var k = accelerate / sleep;
+        // slipTime starts at zero, so this ratio is infinite until the first slipping step.
+        var k = accelerateTime / slipTime;
         if (k > max && k < 0.5f)
         {
             max = k;
