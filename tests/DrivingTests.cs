@@ -110,7 +110,12 @@ public class DrivingTests
 	[Fact]
 	public void RoadIsLaidAheadAndRemovedBehindWithCityShownNearTheCamera()
 	{
-		var car = Race(() => Play.Named("Sedan(Clone)").GetComponent<WheelsPhysics>().StartSpeed = 160);
+		var car = Race(() =>
+		{
+			Play.Named("Sedan(Clone)").GetComponent<WheelsPhysics>().StartSpeed = 160;
+			Play.Find<TrafficCreator>().enabled = false;
+			Engine.SceneObjects.Select(g => g.GetComponent<TrafficCar>()).Where(t => t != null).ToList().ForEach(t => t.Kill());
+		});
 		Play.Do("run 3.5");
 		var z = car.transform.position.z;
 		Assert.True(z > 150);
