@@ -114,7 +114,8 @@ public class DrivingTests
 		{
 			Play.Named("Sedan(Clone)").GetComponent<WheelsPhysics>().StartSpeed = 160;
 			Play.Find<TrafficCreator>().enabled = false;
-			Engine.SceneObjects.Select(g => g.GetComponent<TrafficCar>()).Where(t => t != null).ToList().ForEach(t => t.Kill());
+			foreach (var trafficCar in UnityEngine.Object.FindObjectsOfType<TrafficCar>())
+				trafficCar.Kill();
 		});
 		Play.Do("run 3.5");
 		var z = car.transform.position.z;
